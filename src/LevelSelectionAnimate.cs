@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LevelSelectionAnimate : MonoBehaviour
+{
+    public GameObject[] LevelCompletion;
+    public GameObject[] LevelSelectionBtn;
+    public GameObject MainCam;
+    bool LevelUpdate = true;
+
+    void OnEnable()
+    {
+
+    }
+    void Start()
+    {
+        LevelUpdate = true;
+        // Overwrites the saved value each time this starts, so the loop below always reads 10.
+        PlayerPrefs.SetInt("LevelsComplete", 10);
+    }
+
+    public void LevelSelectionAnimation()
+    {
+        foreach (var btn in LevelSelectionBtn)
+        {
+            btn.GetComponent<EasyTween>().OpenCloseObjectAnimation();
+        }
+    }
+    void FixedUpdate()
+    {
+        if (LevelUpdate)
+        {
+            int Count_LevelUnlocked = PlayerPrefs.GetInt("LevelsComplete");
+            // Enables the first Count_LevelUnlocked - 1 buttons; LevelCompletion needs at least
+            // that many entries or indexing throws.
+            for (int i = 0; i < Count_LevelUnlocked - 1; i++)
+            {
+                LevelCompletion[i].GetComponent<Button>().interactable = true;
+            }
+            LevelUpdate = false;
+        }
+    }
+}
