@@ -99,9 +99,9 @@ public class UIController : MonoBehaviour {
         LevelSelection.SetActive(true);
     }
 	public void NextLoading () {
-		// Build index 10 takes the finish path, with no interstitial; it clears isSecondLoad
-		// instead of setting DirectLS.
-		if(Application.loadedLevel==10)
+		// Level 10 takes the finish path, with no interstitial; it clears isSecondLoad instead of
+		// setting DirectLS.
+		if(MainMenuController.currentLevel==10)
 		{
 			StartCoroutine("GameFinishLoading");
 		}
@@ -244,6 +244,7 @@ public class UIController : MonoBehaviour {
 	public void LevelSelected(int itemVal) {
 		// Saved so FixedUpdate can later use it for the rate-us odd-level check.
 		PlayerPrefs.SetInt("Level", itemVal);
+		MainMenuController.currentLevel = itemVal;
         int levelSelect = PlayerPrefs.GetInt("Level");
 		LevelSelectionAnimate.GetComponent<EasyTween>().OpenCloseObjectAnimation();
 		StartCoroutine(Loader());
