@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -35,4 +36,21 @@ public abstract class GameTest
     protected static bool Shown(string name) => GameObject.Find(name) != null;
 
     protected static void Run(float seconds) => Host.Run(seconds);
+
+    protected static GameObject Make(string name, GameObject parent = null, bool active = true) => Scenes.Make(name, parent, active);
+
+    protected static GameManager Gm => Find<GameManager>("GameManager");
+
+    protected static PickObjects Player => Find<PickObjects>("Character");
+
+    /// <summary>How often the event has fired since this call.</summary>
+    protected static Func<int> Counter(UnityEvent e)
+    {
+        int count = 0;
+        e.AddListener(() => count++);
+        return () => count;
+    }
+
+    protected static void Near(Vector3 expected, Vector3 actual) =>
+        Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"expected {expected}, got {actual}");
 }
