@@ -7,6 +7,8 @@ public class CarryTests : GameTest
 {
     static Animator Body => Gm.Character.GetComponent<Animator>();
 
+    static bool Locked => Find<vTopDownController>("Character").LockMovement;
+
     static GameObject Box(string name, int layer = 15)
     {
         var box = Make(name);
@@ -25,25 +27,23 @@ public class CarryTests : GameTest
         var type = planter.AddComponent<PickType>();
         (pick.FinalPoints, pick.SummaryPoints) = (new[] { Make("Goal", null, false) }, new[] { "Plant it by the door" });
         var picked = Counter(pick.Object_Picked);
-        pick.gameObject.SendMessage("OnCollisionEnter", new Collision(planter));
+        void Touch(string message) => pick.gameObject.SendMessage(message, new Collision(planter));
+        Touch("OnCollisionEnter");
         Assert.True(Shown("CarBTN"));
-        pick.gameObject.SendMessage("OnCollisionExit", new Collision(planter));
+        Touch("OnCollisionExit");
         Assert.False(Shown("CarBTN") || pick.CurrentBox != null);
-        pick.gameObject.SendMessage("OnCollisionEnter", new Collision(planter));
+        Touch("OnCollisionEnter");
         Assert.Same(planter, pick.CurrentBox);
         pick.PickObjectAnimation();
-        Assert.True(Body.GetBool("PickTable") && Find<vTopDownController>("Character").LockMovement);
-        Assert.False(Shown("CarBTN"));
+        Assert.True(Body.GetBool("PickTable") && Locked && !Shown("CarBTN"));
         pick.ObjectPicked();
         Assert.Same(pick.RightHand.transform.parent, planter.transform.parent);
         Near(new Vector3(-0.044f, 0.591f, -0.053f), planter.transform.localPosition);
         Near(new Vector3(0.25f, 0.25f, 0.25f), planter.transform.localScale);
-        Assert.True(planter.GetComponent<Rigidbody>().isKinematic && type.CanTrigger && Shown("Goal") && Shown("CarBTN"));
-        Assert.False(planter.GetComponent<BoxCollider>().enabled);
+        Assert.True(planter.GetComponent<Rigidbody>().isKinematic && !planter.GetComponent<BoxCollider>().enabled && type.CanTrigger && Shown("Goal") && Shown("CarBTN"));
         Assert.Same(GameObject.Find("Goal"), pick.Arrow.GetComponent<LookAt>().target);
         Assert.Equal("Plant it by the door", pick.SummaryText.text);
-        Assert.Equal(1, picked());
-        Assert.False(Find<vTopDownController>("Character").LockMovement);
+        Assert.Equal((1, false), (picked(), Locked));
         pick.ObjectPicked();
         Assert.Null(planter.transform.parent);
         Assert.False(planter.GetComponent<Rigidbody>().isKinematic || Shown("CarBTN"));
@@ -67,8 +67,7 @@ public class CarryTests : GameTest
         dropped.ChangeTypeEnum();
         Assert.Equal(PickType.CarType.OnGround, dropped.C_Type);
         dropped.gameObject.SendMessage("OnCollisionEnter", new Collision(Make("Floor")));
-        Assert.True(Body.GetBool("GameOver"));
-        Assert.False(Shown("PlayerUI"));
+        Assert.True(Body.GetBool("GameOver") && !Shown("PlayerUI"));
         Run(3.98f);
         Assert.Equal(0, Gm.GameOverScore);
         Run(0.02f);
@@ -162,7 +161,7 @@ public class CarryTests : GameTest
         pick.gameObject.SendMessage("OnCollisionEnter", new Collision(talker));
         Assert.True(talker.GetComponent<Animator>().GetBool("InfTalk"));
         Near(new Vector3(0, 180, 0), talker.transform.eulerAngles);
-        Assert.True(Find<vTopDownController>("Character").LockMovement);
+        Assert.True(Locked);
         Assert.Equal(1, talk());
         pick.LookAtObject(talker);
         Near(Vector3.zero, pick.transform.eulerAngles);
@@ -205,9 +204,9 @@ public class CarryTests : GameTest
         seat.tag = "ToiletSeat";
         var stain = Make("Stain", seat).AddComponent<SpriteRenderer>();
         pick.gameObject.SendMessage("OnTriggerEnter", seat.GetComponent<BoxCollider>());
-        Assert.True(Shown("Spray") && Find<vTopDownController>("Character").LockMovement);
+        Assert.True(Shown("Spray") && Locked);
         pick.gameObject.SendMessage("OnTriggerExit", seat.GetComponent<BoxCollider>());
-        Assert.False(Shown("Spray") || Find<vTopDownController>("Character").LockMovement);
+        Assert.False(Shown("Spray") || Locked);
         pick.gameObject.SendMessage("OnTriggerEnter", seat.GetComponent<BoxCollider>());
         var done = Counter(pick.Wash_Trigger);
         pick.VacuumCleaner();
@@ -216,7 +215,7 @@ public class CarryTests : GameTest
         Assert.Equal(0, done());
         Run(1f);
         Assert.Equal(1, done());
-        Assert.False(Body.GetBool("Vacuum") || Find<vTopDownController>("Character").LockMovement);
+        Assert.False(Body.GetBool("Vacuum") || Locked);
     }
 
     [Fact]

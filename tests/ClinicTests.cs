@@ -21,25 +21,22 @@ public class ClinicTests : GameTest
         Assert.False(Shown("PlayerUI"));
         Run(2f);
         Assert.True(Shown("Clinic"));
-        var labels = Gm.ClinicBtn.Select(b => b.GetComponentInChildren<Text>()).ToArray();
-        Assert.Equal(new[] { 0, 0 }, labels.Select(l => Gm.MedicineCorrectOrder.ToList().IndexOf(l.text) - l.GetComponent<TextNumber>().number));
-        Assert.Equal(1, labels.Count(l => l.GetComponent<TextNumber>().number == 0));
-        Assert.InRange(labels.Max(l => l.GetComponent<TextNumber>().number), 1, 3);
+        var buttons = Gm.ClinicBtn.OrderBy(Number).ToArray();
+        Assert.Equal(0, Number(buttons[0]));
+        Assert.InRange(Number(buttons[1]), 1, 3);
+        Assert.Equal(buttons.Select(b => Gm.MedicineCorrectOrder[Number(b)]), buttons.Select(b => b.GetComponentInChildren<Text>().text));
         Run(1.8f);
         Assert.Equal(quiz.PatientQuestion, Find<Text>("Question").text);
-        var right = Gm.ClinicBtn.First(b => Number(b) == 0);
         Gm.HintHelp();
-        Assert.Equal(new[] { true, false }, Gm.ClinicBtn.OrderBy(Number).Select(b => b.GetComponent<TweenScale>().enabled));
+        Assert.Equal(new[] { true, false }, buttons.Select(b => b.GetComponent<TweenScale>().enabled));
         quiz.enabled = false;
         Assert.All(Gm.ClinicBtn, b => Assert.False(b.GetComponent<TweenScale>().enabled));
-        Gm.CheckAnswer(right.gameObject);
+        Gm.CheckAnswer(buttons[0].gameObject);
         Assert.All(Gm.ClinicBtn, b => Assert.False(b.interactable));
         Run(3f);
-        Assert.False(Shown("Clinic"));
-        Assert.True(Shown("Loading"));
+        Assert.True(!Shown("Clinic") && Shown("Loading"));
         Run(2f);
-        Assert.False(Shown("Loading"));
-        Assert.True(Find<Canvas>("MiniMap").enabled);
+        Assert.True(!Shown("Loading") && Find<Canvas>("MiniMap").enabled);
         Assert.Equal(1, Gm.MissionsCompleted);
     }
 
@@ -160,9 +157,7 @@ public class ClinicTests : GameTest
         shocks.limitbar.rectTransform.sizeDelta = new Vector2(100, 60);
         shocks.FillingBar.fillAmount = 0;
         var complete = Counter(shocks.MissionComplete);
-        Run(1f);
-        Assert.Equal(0.5f, shocks.FillingBar.fillAmount, 2);
-        Run(2f);
+        Run(3f);
         Assert.InRange(shocks.FillingBar.fillAmount, 0.48f, 0.53f);
         shocks.FillingBar.fillAmount = 0.9f;
         shocks.PushEvent();

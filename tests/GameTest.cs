@@ -7,10 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>
-/// Each test starts from a reset world with the example's scenes registered, and reads what the
-/// game printed (ads, opened pages, screenshots) from Log.
-/// </summary>
+/// <summary>A reset world with the example's scenes; Log holds what the game printed.</summary>
 public abstract class GameTest
 {
     protected readonly StringWriter Log = new StringWriter();
@@ -23,7 +20,7 @@ public abstract class GameTest
         Console.SetOut(Log);
     }
 
-    /// <summary>Loads the scene at the end of one frame, then runs the frame that starts it.</summary>
+    /// <summary>Loads the scene, then runs the frame that starts it.</summary>
     protected static void Load(int scene, int level = 3)
     {
         MainMenuController.currentLevel = level;
@@ -43,7 +40,6 @@ public abstract class GameTest
 
     protected static PickObjects Player => Find<PickObjects>("Character");
 
-    /// <summary>How often the event has fired since this call.</summary>
     protected static Func<int> Counter(UnityEvent e)
     {
         int count = 0;

@@ -18,13 +18,11 @@ public class LevelTests : GameTest
         Assert.Equal((1024, 576, true), (Screen.width, Screen.height, Screen.fullScreen));
         Assert.Same(ui, Gm.UI);
         Assert.Same(Gm, ui.Gm);
-        Assert.False(Shown("LoadingNextMission"));
-        Assert.True(Shown("Objective"));
+        Assert.True(!Shown("LoadingNextMission") && Shown("Objective"));
         var canvas = Find<Canvas>("MiniMap");
         canvas.enabled = false;
         ui.ObjectiveOkay();
-        Assert.False(Shown("Objective"));
-        Assert.True(canvas.enabled);
+        Assert.True(!Shown("Objective") && canvas.enabled);
     }
 
     [Fact]
@@ -127,9 +125,7 @@ public class LevelTests : GameTest
         Gm.AllKilledComplete = true;
         Gm.GameOverIncrement();
         Run(2f);
-        Assert.True(Shown("GameOver"));
-        Assert.True(Controller.LockMovement);
-        Assert.False(Find<Canvas>("MiniMap").enabled);
+        Assert.True(Shown("GameOver") && Controller.LockMovement && !Find<Canvas>("MiniMap").enabled);
         Run(2f);
         Assert.Contains("interstitial 4", Log.ToString());
         Assert.Equal(0, Time.timeScale);
@@ -140,9 +136,7 @@ public class LevelTests : GameTest
     {
         Load(1);
         Find<UIController>("UIController").GameOverScreen();
-        Assert.Equal(0, Controller.timeScale);
-        Assert.True(Shown("GameOver"));
-        Assert.False(Find<Canvas>("MiniMap").enabled);
+        Assert.True(Controller.timeScale == 0 && Shown("GameOver") && !Find<Canvas>("MiniMap").enabled);
     }
 
     [Fact]
@@ -167,13 +161,11 @@ public class LevelTests : GameTest
         var ui = Find<UIController>("UIController");
         ui.PausePlayer();
         Assert.Equal((0f, 0f), (Time.timeScale, Controller.timeScale));
-        Assert.True(Shown("Pause"));
-        Assert.False(Find<Canvas>("MiniMap").enabled);
+        Assert.True(Shown("Pause") && !Find<Canvas>("MiniMap").enabled);
         Assert.Contains("interstitial 3", Log.ToString());
         ui.ResumingPlayer();
         Assert.Equal((1f, 1f), (Time.timeScale, Controller.timeScale));
-        Assert.False(Shown("Pause"));
-        Assert.True(Find<Canvas>("MiniMap").enabled);
+        Assert.True(!Shown("Pause") && Find<Canvas>("MiniMap").enabled);
     }
 
     [Fact]

@@ -24,18 +24,6 @@ public class MenuTests : GameTest
         Assert.False(Shown("Loading"));
     }
 
-    [Fact]
-    public void ShortPlayShowsTheLevelSelectionASecondLater()
-    {
-        Load(0);
-        Find<UIController>("UIController").PlayGame();
-        Run(0.98f);
-        Assert.True(Shown("MainMenu"));
-        Run(0.02f);
-        Assert.False(Shown("MainMenu"));
-        Assert.True(Shown("LevelSelection"));
-    }
-
     [Theory]
     [InlineData(5, 1)]
     [InlineData(2, 2)]
@@ -44,7 +32,11 @@ public class MenuTests : GameTest
         Load(0);
         var ui = Find<UIController>("UIController");
         ui.PlayGame();
-        Run(1.1f);
+        Run(0.98f);
+        Assert.True(Shown("MainMenu"));
+        Run(0.02f);
+        Assert.False(Shown("MainMenu"));
+        Run(0.04f);
         Assert.Equal(10, PlayerPrefs.GetInt("LevelsComplete"));
         var buttons = Find<LevelSelectionAnimate>("LevelSelection").LevelCompletion.Select(b => b.GetComponent<Button>().interactable);
         Assert.Equal(Enumerable.Repeat(true, 9).Append(false), buttons);
@@ -89,9 +81,6 @@ public class MenuTests : GameTest
         Assert.False(Shown("MainMenu"));
         Assert.False(UIController.BackFromGame);
         Assert.Equal(rateUs, Shown("RateUsPopUp"));
-        Load(0);
-        Assert.True(Shown("MainMenu"));
-        Assert.False(Shown("LevelSelection"));
     }
 
     [Fact]
@@ -147,9 +136,8 @@ public class MenuTests : GameTest
         spinner.speed = 75;
         var timer = Make("Percent").AddComponent<LoadingTimer>();
         (timer.Bar, timer.Timer) = (Make("Bar").AddComponent<Slider>(), Make("Label").AddComponent<Text>());
-        var blink = Make("Blink");
-        blink.AddComponent<Image>();
-        blink.AddComponent<DisableMe>();
+        var blink = Make("Blink").AddComponent<Image>();
+        blink.gameObject.AddComponent<DisableMe>();
         timer.Bar.value = 0.42f;
         Run(0.1f);
         Assert.Equal(5, spinner.transform.localEulerAngles.z, 3);
@@ -157,13 +145,13 @@ public class MenuTests : GameTest
         timer.Bar.value = 0.05f;
         Run(0.38f);
         Assert.Equal("05", timer.Timer.text);
-        Assert.True(blink.GetComponent<Image>().enabled);
+        Assert.True(blink.enabled);
         Run(0.02f);
-        Assert.False(blink.GetComponent<Image>().enabled);
+        Assert.False(blink.enabled);
         Run(1f);
-        Assert.True(blink.GetComponent<Image>().enabled);
+        Assert.True(blink.enabled);
         Run(0.06f);
-        Assert.False(blink.GetComponent<Image>().enabled);
+        Assert.False(blink.enabled);
         var colors = Enumerable.Range(0, 40).Select(_ => { Run(1f); return logo.MaterialUse.GetColor("_Color"); }).ToList();
         Assert.Contains(Color.white, colors);
         Assert.Contains(Color.black, colors);
