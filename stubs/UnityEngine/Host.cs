@@ -13,7 +13,7 @@ namespace UnityEngine
     public static class Host
     {
         /// <summary>One frame is this much real time.</summary>
-        public const float FrameTime = 0.02f;
+        const float FrameTime = 0.02f;
         const float FixedTime = 0.02f;
 
         internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
