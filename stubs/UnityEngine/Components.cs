@@ -7,11 +7,11 @@ namespace UnityEngine
 {
     public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
 
-    public enum HumanBodyBones { Hips, Spine, Chest }
+    public enum HumanBodyBones { Spine }
 
     public class Animator : Behaviour
     {
-        internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<AvatarIKGoal, float> positionWeights = new Dictionary<AvatarIKGoal, float>(), rotationWeights = new Dictionary<AvatarIKGoal, float>();
         readonly Dictionary<AvatarIKGoal, Vector3> positions = new Dictionary<AvatarIKGoal, Vector3>();
