@@ -19,15 +19,14 @@ namespace UnityEngine
             if (obj != null) Host.destroyQueue.Add(obj);
         }
 
-        /// <summary>Clones the object, its children and its components' field values.</summary>
+        /// <summary>Clones the GameObject, its children and its components' field values.</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            var clone = Host.Clone(source);
+            var clone = Host.Clone(original as GameObject);
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             Host.Wake(clone);
-            return original is GameObject ? clone as T : clone.GetComponent(original.GetType()) as T;
+            return clone as T;
         }
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
