@@ -52,12 +52,17 @@ public static class Scenes
         (animate.LevelSelection, animate.Loading, animate.MainCam) = (levelSelection, loading, mainCam);
 
         var levels = levelSelection.AddComponent<LevelSelectionAnimate>();
-        levels.LevelCompletion = levels.LevelSelectionBtn = Enumerable.Range(1, 10).Select(i => MakeButton("LevelBtn " + i, levelSelection).gameObject).ToArray();
-        foreach (var button in levels.LevelCompletion) button.GetComponent<Button>().interactable = false;
+        levels.LevelCompletion = levels.LevelSelectionBtn = Enumerable.Range(1, 10).Select(i => MakeButton("LevelBtn " + i, levelSelection, false).gameObject).ToArray();
+        foreach (var button in levels.LevelCompletion)
+        {
+            button.GetComponent<Button>().interactable = false;
+            button.AddComponent<EasyTween>();
+        }
         levels.MainCam = mainCam;
 
         (ui.MainMenu, ui.Loading, ui.LevelSelection, ui.LevelSelectionAnimate) = (mainMenu, loading, levelSelection, levelSelection);
         ui.RateUsPopUp = Make("RateUsPopUp", null, false);
+        ui.NotNow_Trigger.AddListener(() => ui.RateUsPopUp.SetActive(false));
     }
 
     static void Level()

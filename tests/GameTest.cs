@@ -25,7 +25,7 @@ public abstract class GameTest
     {
         MainMenuController.currentLevel = level;
         SceneManager.LoadScene(scene);
-        Host.Run(0.04f);
+        Host.Run(0.02f);
     }
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();

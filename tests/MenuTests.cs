@@ -22,6 +22,12 @@ public class MenuTests : GameTest
         Assert.False(Shown("MainMenu"));
         Run(1f);
         Assert.False(Shown("Loading"));
+        var levels = Find<LevelSelectionAnimate>("LevelSelection");
+        foreach (var shown in new[] { false, true, false, true })
+        {
+            Assert.All(levels.LevelSelectionBtn, b => Assert.Equal(shown, b.activeInHierarchy));
+            levels.LevelSelectionAnimation();
+        }
     }
 
     [Theory]
@@ -74,11 +80,12 @@ public class MenuTests : GameTest
     {
         PlayerPrefs.SetInt("Level", level);
         Load(1, level);
+        if (rateUs) { Gm.MissionIncrement(); Run(4f); }
         Find<UIController>("UIController").Continue();
         Run(0.04f);
+        Assert.DoesNotContain("Exception", Log.ToString());
         Assert.Equal(0, Application.loadedLevel);
-        Assert.True(Shown("LevelSelection"));
-        Assert.False(Shown("MainMenu"));
+        Assert.True(Shown("LevelSelection") && !Shown("MainMenu"));
         Assert.False(UIController.BackFromGame);
         Assert.Equal(rateUs, Shown("RateUsPopUp"));
     }
@@ -90,12 +97,13 @@ public class MenuTests : GameTest
         MainMenuController.DirectLS = true;
         Load(0);
         Assert.False(MainMenuController.DirectLS);
-        Assert.True(Shown("LevelSelection"));
+        Assert.True(Shown("LevelSelection") && Shown("RateUsPopUp"));
+        Find<UIController>("UIController").NotNow();
+        Assert.False(Shown("RateUsPopUp"));
+        MainMenuController.DirectLS = true;
+        Load(0);
         Assert.True(Shown("RateUsPopUp"));
         var ui = Find<UIController>("UIController");
-        var notNow = Counter(ui.NotNow_Trigger);
-        ui.NotNow();
-        Assert.Equal(1, notNow());
         ui.RateUs();
         Assert.Contains("OpenURL https://play.google.com/store/apps/details", Log.ToString());
         Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
@@ -104,8 +112,7 @@ public class MenuTests : GameTest
         Assert.Contains("OpenURL https://play.google.com/store/apps/dev", Log.ToString());
         MainMenuController.DirectLS = true;
         Load(0);
-        Assert.True(Shown("LevelSelection"));
-        Assert.False(Shown("RateUsPopUp"));
+        Assert.True(Shown("LevelSelection") && !Shown("RateUsPopUp"));
     }
 
     [Fact]

@@ -60,6 +60,7 @@ namespace UnityEngine
 
         static void Frame()
         {
+            if (pendingScene >= 0) LoadNow();
             frame++;
             realTime += FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
