@@ -52,10 +52,11 @@ public static class Scenes
         (animate.LevelSelection, animate.Loading, animate.MainCam) = (levelSelection, loading, mainCam);
 
         var levels = levelSelection.AddComponent<LevelSelectionAnimate>();
-        levels.LevelCompletion = levels.LevelSelectionBtn = Enumerable.Range(1, 10).Select(i => MakeButton("LevelBtn " + i, levelSelection, false).gameObject).ToArray();
-        foreach (var button in levels.LevelCompletion)
+        levels.LevelSelectionBtn = Enumerable.Range(1, 10).Select(i => MakeButton("LevelBtn " + i, levelSelection, false).gameObject).ToArray();
+        levels.LevelCompletion = levels.LevelSelectionBtn.Skip(1).ToArray();
+        foreach (var button in levels.LevelSelectionBtn)
         {
-            button.GetComponent<Button>().interactable = false;
+            button.GetComponent<Button>().interactable = button == levels.LevelSelectionBtn[0];
             button.AddComponent<EasyTween>();
         }
         levels.MainCam = mainCam;

@@ -32,7 +32,8 @@ public class DropMe : MonoBehaviour, IDropHandler , IPointerEnterHandler, IPoint
 
    public void OnDrop(PointerEventData data)
     {
-        containerImage.color = normalColor;
+        if (containerImage != null)
+            containerImage.color = normalColor;
 
         if (receivingImage == null)
             return;
@@ -40,8 +41,8 @@ public class DropMe : MonoBehaviour, IDropHandler , IPointerEnterHandler, IPoint
         Sprite dropSprite = GetDropSprite(data);
 
         // A drag without DragMe or Image yields -1, so a requiredImageID of -1 would also count
-        // such drops.
-        if (GetDropSpriteID(data) == requiredImageID)
+        // such drops. A slot that already shows the dropped sprite is filled and counts nothing.
+        if (GetDropSpriteID(data) == requiredImageID && receivingImage.sprite != dropSprite)
         {
 
             if (dropSprite != null)
@@ -54,8 +55,7 @@ public class DropMe : MonoBehaviour, IDropHandler , IPointerEnterHandler, IPoint
                 receivingImage.sprite = dropSprite;
 
             }
-            // Counted even when the dragged sprite is null, and counted again on every repeated
-            // matching drop.
+            // Counted even when the dragged sprite is null, unless the slot shows no sprite either.
             gm.BoxesIncrement();
 
         }

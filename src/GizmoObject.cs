@@ -15,7 +15,7 @@ public class GizmoObject : MonoBehaviour
         Gizmos.DrawRay(transform.position, direction);
         Matrix4x4 rotationMatrix = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one * GSize);
         Gizmos.matrix = rotationMatrix;
-        // The matrix already scales by GSize, so the cube is drawn at GSize squared in world size.
-        Gizmos.DrawCube(Vector3.zero, Vector3.one * GSize);
+        // The matrix already scales by GSize, so the unit cube is drawn at GSize in world size.
+        Gizmos.DrawCube(Vector3.zero, Vector3.one);
     }
 }

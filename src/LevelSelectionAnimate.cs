@@ -15,8 +15,8 @@ public class LevelSelectionAnimate : MonoBehaviour
     void Start()
     {
         LevelUpdate = true;
-        // Overwrites the saved value each time this starts, so the loop below always reads 10.
-        PlayerPrefs.SetInt("LevelsComplete", 10);
+        // The buttons follow the saved progress, the levels unlocked so far.
+        PlayerPrefs.SetInt("LevelsComplete", PlayerPrefs.GetInt("LevelsUnlocked", 1));
     }
 
     public void LevelSelectionAnimation()

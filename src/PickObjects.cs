@@ -355,7 +355,7 @@ public class PickObjects : MonoBehaviour
 
     /// <summary>
     /// Adds 0.1 alpha every half second, limit times per press. With limit 5 that is +0.5, so two
-    /// presses reach alpha 1 and advance the mission; further presses keep adding past 1.
+    /// presses reach alpha 1 and advance the mission; further presses keep adding past 1, uncounted.
     /// </summary>
     IEnumerator ColorFillWait()
     {
@@ -373,9 +373,9 @@ public class PickObjects : MonoBehaviour
         {
             count = 0;
             Spray.interactable = true;
-            // The mission increments only on the press that leaves alpha at 1 or above, so it is
-            // reached by one press and not counted again below that threshold.
-            if (WallPaint.color.a >= 1.0f)
+            // The mission increments only on the press that takes alpha from below 1 to 1 or above,
+            // so later presses on the full wall do not count it again.
+            if (WallPaint.color.a >= 1.0f && WallPaint.color.a - 0.1f * limit < 1.0f)
             {
                 gm.GetComponent<GameManager>().MissionIncrement();
             }

@@ -283,7 +283,7 @@ IEnumerator UnlockE()
 		if(Application.loadedLevel!=0)
 			Gm = GameObject.Find ("GameManager").GetComponent<GameManager> ();
 	     Time.timeScale = 1f;
-		 if(LoadingImage!=null)
+		 if(LoadingNextMissionImage!=null)
 		 LoadingNextMissionImage.SetActive(false);
 	
 

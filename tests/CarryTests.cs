@@ -233,6 +233,9 @@ public class CarryTests : GameTest
         pick.PaintWall();
         Run(3f);
         Assert.Equal(1, Gm.MissionsCompleted);
+        pick.PaintWall();
+        Run(3f);
+        Assert.Equal(1, Gm.MissionsCompleted);
     }
 
     [Fact]

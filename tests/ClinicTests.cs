@@ -295,6 +295,7 @@ public class ClinicTests : GameTest
         Assert.Equal(0, Gm.BoxesDelivered);
         var right = Drag(2);
         drop.OnDrop(right);
+        drop.OnDrop(right);
         Assert.Equal(1, Gm.BoxesDelivered);
         Assert.Equal(1, slotImage.color.a);
         Assert.Same(right.pointerDrag.GetComponent<Image>().sprite, drop.receivingImage.sprite);

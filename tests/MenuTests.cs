@@ -12,14 +12,11 @@ public class MenuTests : GameTest
         Assert.True(Shown("Play"));
         var play = Find<Button>("Play");
         Find<MainMenuAnimate>("MainMenu").PlayGame();
-        Assert.False(Shown("Play"));
-        Assert.False(play.interactable);
+        Assert.False(Shown("Play") || play.interactable);
         Run(4f);
-        Assert.True(play.interactable);
-        Assert.True(Shown("Loading"));
+        Assert.True(play.interactable && Shown("Loading"));
         Run(6f);
-        Assert.True(Shown("LevelSelection"));
-        Assert.False(Shown("MainMenu"));
+        Assert.True(Shown("LevelSelection") && !Shown("MainMenu"));
         Run(1f);
         Assert.False(Shown("Loading"));
         var levels = Find<LevelSelectionAnimate>("LevelSelection");
@@ -35,6 +32,7 @@ public class MenuTests : GameTest
     [InlineData(2, 2)]
     public void PickedLevelLoadsItsSceneWithOnlyItsChildActive(int level, int scene)
     {
+        PlayerPrefs.SetInt("LevelsUnlocked", 3);
         Load(0);
         var ui = Find<UIController>("UIController");
         ui.PlayGame();
@@ -43,15 +41,13 @@ public class MenuTests : GameTest
         Run(0.02f);
         Assert.False(Shown("MainMenu"));
         Run(0.04f);
-        Assert.Equal(10, PlayerPrefs.GetInt("LevelsComplete"));
-        var buttons = Find<LevelSelectionAnimate>("LevelSelection").LevelCompletion.Select(b => b.GetComponent<Button>().interactable);
-        Assert.Equal(Enumerable.Repeat(true, 9).Append(false), buttons);
+        var buttons = Find<LevelSelectionAnimate>("LevelSelection").LevelSelectionBtn.Select(b => b.GetComponent<Button>().interactable);
+        Assert.Equal(Enumerable.Range(1, 10).Select(i => i <= 3), buttons);
         ui.LevelSelected(level);
         Assert.Equal(level, PlayerPrefs.GetInt("Level"));
         Assert.Equal(level, MainMenuController.currentLevel);
         Run(0.5f);
-        Assert.False(Shown("LevelSelection"));
-        Assert.True(Shown("Loading"));
+        Assert.True(!Shown("LevelSelection") && Shown("Loading"));
         Run(6.02f);
         Assert.Equal(scene, Application.loadedLevel);
         Assert.Equal(new[] { "Level " + level }, Enumerable.Range(1, 10).Select(i => "Level " + i).Where(Shown));
@@ -68,9 +64,7 @@ public class MenuTests : GameTest
         Run(1.98f);
         Assert.False(Shown("MainMenu"));
         Run(0.02f);
-        Assert.True(Shown("MainMenu"));
-        Assert.True(Shown("Play"));
-        Assert.False(Shown("LevelSelection"));
+        Assert.True(Shown("MainMenu") && Shown("Play") && !Shown("LevelSelection"));
     }
 
     [Theory]
