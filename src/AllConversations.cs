@@ -33,7 +33,7 @@ public class AllConversations : MonoBehaviour
     void Start()
     {
         i = 0;
-        StartCoroutine(Convo.GetComponent<WriteMyText>().writetheText(Convo.GetComponent<Text>(), Conversation[i], 0.05f));
+        StartCoroutine(Convo.GetComponent<WriteMyText>().writetheText(Convo, Conversation[i], 0.05f));
         i++;
     }
 
@@ -48,7 +48,7 @@ public class AllConversations : MonoBehaviour
         // for reuse.
         if (i != Conversation.Length)
         {
-            StartCoroutine(Convo.GetComponent<WriteMyText>().writetheText(Convo.GetComponent<Text>(), Conversation[i], 0.05f));
+            StartCoroutine(Convo.GetComponent<WriteMyText>().writetheText(Convo, Conversation[i], 0.05f));
             i++;
         }
         else

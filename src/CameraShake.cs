@@ -22,7 +22,7 @@ public class CameraShake : MonoBehaviour {
     {
         if (camTransform == null)
         {
-            camTransform = GetComponent(typeof(Transform)) as Transform;
+            camTransform = GetComponent<Transform>();
         }
     }
     
@@ -46,7 +46,7 @@ public class CameraShake : MonoBehaviour {
             shakeDuration = 0f;
             camTransform.localPosition = originalPos;
             // Disables itself once done; set shakeDuration before re-enabling to shake again.
-            this.gameObject.GetComponent<CameraShake>().enabled = false;
+            enabled = false;
 
         }
     }

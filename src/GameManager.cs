@@ -199,7 +199,7 @@ public class GameManager : MonoBehaviour
 
     public void SlowMoActive()
     {
-        MainCam.gameObject.GetComponentInChildren<Camera>().enabled = true;
+        MainCam.GetComponentInChildren<Camera>().enabled = true;
         ThirdPersonCam.SetActive(false);
         PlayerUI.SetActive(false);
         Character.GetComponent<Invector.CharacterController.vThirdPersonController>().timeScale = 0.5f;
@@ -311,7 +311,7 @@ public class GameManager : MonoBehaviour
 
     public void ChangePosition(Transform position)
     {
-        Character.transform.position = position.transform.position;
+        Character.transform.position = position.position;
     }
 
     public void HumanAnimationPlay( GameObject obj)

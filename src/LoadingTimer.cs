@@ -15,7 +15,7 @@ public class LoadingTimer : MonoBehaviour
     void Update()
     {
         // Slider value 0.42 shows as "42"; the "00" format keeps two digits, so 0.05 shows "05".
-        var percentage = Bar.GetComponent<Slider>().value * 100;
+        var percentage = Bar.value * 100;
         Timer.text = percentage.ToString("00");
     }
 

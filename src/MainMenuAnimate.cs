@@ -50,8 +50,8 @@ public class MainMenuAnimate : MonoBehaviour
         {
             btn.GetComponent<EasyTween>().OpenCloseObjectAnimation();
             // Entries without a Button are still animated, only not disabled.
-            if(btn.gameObject.GetComponent<Button>() != null)
-            btn.gameObject.GetComponent<Button>().interactable = false;
+            if(btn.GetComponent<Button>() != null)
+            btn.GetComponent<Button>().interactable = false;
         }
         StartCoroutine(PlayGameWait());
 
@@ -66,8 +66,8 @@ public class MainMenuAnimate : MonoBehaviour
         yield return new WaitForSeconds(4f);
         foreach (var btn in MainMenuBtn)
         {
-            if(btn.gameObject.GetComponent<Button>() != null)
-            btn.gameObject.GetComponent<Button>().interactable = true;
+            if(btn.GetComponent<Button>() != null)
+            btn.GetComponent<Button>().interactable = true;
         }
         // Must be set before activation, because Load reads it in OnEnable.
         Loading.GetComponent<Load>().PlayPress = true;

@@ -38,7 +38,7 @@ public class ObjectDelivered : MonoBehaviour
             obj.gameObject.GetComponent<bl_MiniMapItem>().DestroyItem(true);
             Cube_Drop.Invoke();
             obj.gameObject.SetActive(false);
-            this.gameObject.GetComponent<ObjectDelivered>().enabled = false;
+            enabled = false;
         }
 
     }

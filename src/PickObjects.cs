@@ -254,9 +254,9 @@ public class PickObjects : MonoBehaviour
             // as many entries as there are deliveries.
             if (FinalPoints.Length != 0)
             {
-                FinalPoints[gm.GetComponent<GameManager>().BoxesDelivered].SetActive(true);
-                Arrow.GetComponent<LookAt>().target = FinalPoints[gm.GetComponent<GameManager>().BoxesDelivered];
-                SummaryText.text = SummaryPoints[gm.GetComponent<GameManager>().BoxesDelivered];
+                FinalPoints[gm.BoxesDelivered].SetActive(true);
+                Arrow.GetComponent<LookAt>().target = FinalPoints[gm.BoxesDelivered];
+                SummaryText.text = SummaryPoints[gm.BoxesDelivered];
             }
             CarBTN.gameObject.SetActive(true);
             Object_Picked.Invoke();
@@ -377,7 +377,7 @@ public class PickObjects : MonoBehaviour
             // so later presses on the full wall do not count it again.
             if (WallPaint.color.a >= 1.0f && WallPaint.color.a - 0.1f * limit < 1.0f)
             {
-                gm.GetComponent<GameManager>().MissionIncrement();
+                gm.MissionIncrement();
             }
         }
     }
@@ -454,10 +454,10 @@ public class PickObjects : MonoBehaviour
             CurrentBox.GetComponent<BoxCollider>().enabled = true;
         }
 
-        if (CurrentBox.gameObject.tag == "Human" || CurrentBox.gameObject.tag == "Thief" )
+        if (CurrentBox.tag == "Human" || CurrentBox.tag == "Thief" )
         {
-            CurrentBox.gameObject.GetComponent<Animator>().applyRootMotion = false;
-            CurrentBox.gameObject.GetComponent<Animator>().SetBool("Pick",false);
+            CurrentBox.GetComponent<Animator>().applyRootMotion = false;
+            CurrentBox.GetComponent<Animator>().SetBool("Pick",false);
         }
         ObjectsPicked = true;
         Object_Picked.Invoke();

@@ -56,11 +56,11 @@ public class PickType : MonoBehaviour
             {
                 if (gameObject.layer == 15 && other.gameObject.layer == 16)
                 {
-                    gm.GetComponent<GameManager>().BoxesIncrement();
+                    gm.BoxesIncrement();
                     Success.Invoke();
                     // Removing this component stops any further success or fail reports from this
                     // object, so a delivery counts once.
-                    Destroy(gameObject.GetComponent<PickType>());
+                    Destroy(this);
                 }
             }
         }
@@ -70,7 +70,7 @@ public class PickType : MonoBehaviour
     IEnumerator GameFail()
     {
         yield return new WaitForSeconds(4f);
-        gm.GetComponent<GameManager>().GameOverIncrement();
+        gm.GameOverIncrement();
     }
     public void ChangeTypeEnum()
     {

@@ -67,7 +67,7 @@ public class QuestionAnswer : MonoBehaviour {
     {
         yield return new WaitForSeconds(2);
         Clinic.SetActive(true);
-        StartCoroutine(QuestionText.GetComponent<WriteMyText>().writetheText(QuestionText.GetComponent<Text>(), PatientQuestion, 0.05f));
+        StartCoroutine(QuestionText.GetComponent<WriteMyText>().writetheText(QuestionText, PatientQuestion, 0.05f));
         // The correct answer goes to button 0 or 1 at random; the wrong one fills the other
         // button.
         int n = Random.Range(0, 2);

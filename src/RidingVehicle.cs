@@ -74,7 +74,7 @@ public class RidingVehicle : MonoBehaviour {
         transform.GetChild(0).gameObject.SetActive(false);
         transform.GetChild(1).gameObject.SetActive(false);
         gm.ThirdPersonCam.SetActive(false);
-        gm.Character.gameObject.SetActive(false);
+        gm.Character.SetActive(false);
         CarUI.SetActive(true);
         PlayerUI.SetActive(false);
         Car.GetComponent<VehicleStandardInput>().enabled = true;
@@ -105,7 +105,7 @@ public class RidingVehicle : MonoBehaviour {
         CarUI.SetActive(false);
         PlayerUI.SetActive(true);
         gm.ThirdPersonCam.SetActive(true);
-        gm.Character.gameObject.SetActive(true);
+        gm.Character.SetActive(true);
         gm.Character.transform.parent = null;
         transform.GetChild(0).gameObject.SetActive(true);
         transform.GetChild(1).gameObject.SetActive(true);

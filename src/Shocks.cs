@@ -74,7 +74,7 @@ public class Shocks : MonoBehaviour {
             FillingBar.fillAmount = 0.8f;
             count++;
             RectTransform rt  = limitbar.rectTransform;
-            rt.sizeDelta = new Vector3(rt.rect.width, rt.rect.height - 15);
+            rt.sizeDelta = new Vector2(rt.rect.width, rt.rect.height - 15);
 
         }
         StartCoroutine(PushWait());

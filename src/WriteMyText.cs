@@ -41,7 +41,7 @@ public class WriteMyText : MonoBehaviour {
 		obj.text = "_";
     for (int i =0; i<text.Length; i++){
       gradualText += text[i];
-      obj.text = gradualText + "";
+      obj.text = gradualText;
             if(ChangeSpeed)
             {
                 ChangeSpeed = false;
