@@ -30,7 +30,6 @@ public class PickObjects : MonoBehaviour
     /// True while the hands are free; collision handlers only offer a pickup prompt in that state.
     /// </summary>
     private bool ObjectsPicked = true;
-    private string temp = string.Empty;
     public string[] SummaryPoints;
     public Text SummaryText;
     public GameObject Arrow;
@@ -201,7 +200,6 @@ public class PickObjects : MonoBehaviour
         CarBTN.gameObject.SetActive(false);
         // Extra keeps the box even if CurrentBox is cleared by a collision exit before the
         // animation finishes.
-        temp = CurrentBox.name;
         Extra = CurrentBox;
 
     }

@@ -245,7 +245,6 @@ public class UIController : MonoBehaviour {
 		// Saved so FixedUpdate can later use it for the rate-us odd-level check.
 		PlayerPrefs.SetInt("Level", itemVal);
 		MainMenuController.currentLevel = itemVal;
-        int levelSelect = PlayerPrefs.GetInt("Level");
 		LevelSelectionAnimate.GetComponent<EasyTween>().OpenCloseObjectAnimation();
 		StartCoroutine(Loader());
 	
@@ -289,7 +288,6 @@ IEnumerator UnlockE()
 
 		 PlayerPrefs.SetInt("VideosWatched",2);
 
-        int rateus = PlayerPrefs.GetInt("RateUs",0);
         if(Application.loadedLevel!=0)
 		Gm.Character.GetComponent<vThirdPersonController>().timeScale=1;
 	
