@@ -29,13 +29,13 @@ public class PickObjects : MonoBehaviour
     /// <summary>
     /// True while the hands are free; collision handlers only offer a pickup prompt in that state.
     /// </summary>
-    private bool ObjectsPicked = true;
+    private bool HandsFree = true;
     public string[] SummaryPoints;
     public Text SummaryText;
     public GameObject Arrow;
     public GameObject Trash;
     public GameObject WorkSound;
-    private GameObject Extra;
+    private GameObject PickedBox;
     //HouseCleaning
     public int count;
     public Image WallPaint;
@@ -62,7 +62,7 @@ public class PickObjects : MonoBehaviour
     /// </summary>
     void OnCollisionEnter(Collision obj)
     {
-        if (obj.gameObject.layer == 15 && ObjectsPicked)
+        if (obj.gameObject.layer == 15 && HandsFree)
         {
             CarBTN.gameObject.SetActive(true);
             
@@ -86,7 +86,7 @@ public class PickObjects : MonoBehaviour
     }
     void OnCollisionExit(Collision obj)
     {
-        if (obj.gameObject.layer == 15 && ObjectsPicked)
+        if (obj.gameObject.layer == 15 && HandsFree)
         {
             CarBTN.gameObject.SetActive(false);
             CurrentBox = null;
@@ -137,9 +137,9 @@ public class PickObjects : MonoBehaviour
     IEnumerator VacuumCleanerWait()
     {
         yield return new WaitForSeconds(1f);
-        Color temp1 = Trash.GetComponentInChildren<SpriteRenderer>().color;
-        temp1.a -= 0.1f;
-        Trash.GetComponentInChildren<SpriteRenderer>().color = temp1;
+        Color trashColor = Trash.GetComponentInChildren<SpriteRenderer>().color;
+        trashColor.a -= 0.1f;
+        Trash.GetComponentInChildren<SpriteRenderer>().color = trashColor;
         if (washcount > 10)
         {
             gameObject.GetComponent<Animator>().SetBool("Vacuum", false);
@@ -168,12 +168,12 @@ public class PickObjects : MonoBehaviour
     public void ObjectsNull()
     {
         CarBTN.gameObject.SetActive(false);
-        Extra = null;
+        PickedBox = null;
         PickOption = true;
         CurrentBox.transform.parent = null;
         CurrentBox.SetActive(false);
         CurrentBox = null;
-        ObjectsPicked = true;
+        HandsFree = true;
         gameObject.GetComponent<Animator>().SetBool("PickTable", false);
         CarBTN.gameObject.SetActive(false);
         gameObject.GetComponent<Animator>().SetTrigger("Normal");
@@ -181,7 +181,7 @@ public class PickObjects : MonoBehaviour
 
     /// <summary>
     /// Chooses the pickup animation from the box's PickType; ObjectPicked is expected to run
-    /// afterwards, which is when Extra is used.
+    /// afterwards, which is when PickedBox is used.
     /// </summary>
     public void PickObjectAnimation()
     {
@@ -198,9 +198,9 @@ public class PickObjects : MonoBehaviour
 
         gameObject.GetComponent<vTopDownController>().LockMovement = true;
         CarBTN.gameObject.SetActive(false);
-        // Extra keeps the box even if CurrentBox is cleared by a collision exit before the
+        // PickedBox keeps the box even if CurrentBox is cleared by a collision exit before the
         // animation finishes.
-        Extra = CurrentBox;
+        PickedBox = CurrentBox;
 
     }
     /// <summary>
@@ -209,42 +209,42 @@ public class PickObjects : MonoBehaviour
     /// </summary>
     public void ObjectPicked()
     {
-        Extra.GetComponent<Rigidbody>().isKinematic = PickOption;
-        Extra.GetComponent<BoxCollider>().enabled = !PickOption;
+        PickedBox.GetComponent<Rigidbody>().isKinematic = PickOption;
+        PickedBox.GetComponent<BoxCollider>().enabled = !PickOption;
 
         if (PickOption)
         {
             PickOption = false;
-            ObjectsPicked = false;
-            Vector3 newpos = new Vector3(Extra.transform.position.x, gameObject.transform.position.y, Extra.transform.position.z);
+            HandsFree = false;
+            Vector3 newpos = new Vector3(PickedBox.transform.position.x, gameObject.transform.position.y, PickedBox.transform.position.z);
             gameObject.transform.LookAt(newpos);
             // Parented to the hand's parent; the local offsets below are tuned per object name for
             // that space.
-            Extra.transform.parent = RightHand.transform.parent;
-            if (Extra.name.Contains("plate"))
+            PickedBox.transform.parent = RightHand.transform.parent;
+            if (PickedBox.name.Contains("plate"))
             {
-                Extra.transform.localPosition = new Vector3(0.069f, 0.673f, -0.025f);
-                Extra.transform.localRotation = Quaternion.Euler(-1.88559f, -170.1572f, -79.25116f);
+                PickedBox.transform.localPosition = new Vector3(0.069f, 0.673f, -0.025f);
+                PickedBox.transform.localRotation = Quaternion.Euler(-1.88559f, -170.1572f, -79.25116f);
             }
             else
-            if (Extra.name.Contains("planter"))
+            if (PickedBox.name.Contains("planter"))
             {
-                Extra.transform.localPosition = new Vector3(-0.044f, 0.591f, -0.053f);
-                Extra.transform.localRotation = Quaternion.Euler(-17.27518f, -115.4759f, -160.6783f);
-                Extra.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
+                PickedBox.transform.localPosition = new Vector3(-0.044f, 0.591f, -0.053f);
+                PickedBox.transform.localRotation = Quaternion.Euler(-17.27518f, -115.4759f, -160.6783f);
+                PickedBox.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
             }
             else
-            if (Extra.name == "tray")
+            if (PickedBox.name == "tray")
             {
-                Extra.transform.localPosition = new Vector3(0.092f, 0.515f, 0.193f);
-                Extra.transform.localRotation = Quaternion.Euler(-24.84839f, -78.90747f, -154.6802f);
+                PickedBox.transform.localPosition = new Vector3(0.092f, 0.515f, 0.193f);
+                PickedBox.transform.localRotation = Quaternion.Euler(-24.84839f, -78.90747f, -154.6802f);
             }
             else
             {
-                Extra.transform.localPosition = new Vector3(0.034f, 0.549f, -0.011f);
+                PickedBox.transform.localPosition = new Vector3(0.034f, 0.549f, -0.011f);
             }
             gameObject.GetComponent<Animator>().SetBool("PickTable", false);
-            CurrentBox = Extra;
+            CurrentBox = PickedBox;
             // Once carried, the box's PickType starts reacting to collisions, so a ground hit
             // fails and a goal hit succeeds.
             CurrentBox.GetComponent<PickType>().CanTrigger = true;
@@ -262,7 +262,7 @@ public class PickObjects : MonoBehaviour
         else
         {
             PickOption = true;
-            ObjectsPicked = true;
+            HandsFree = true;
             CurrentBox.transform.parent = null;
             gameObject.GetComponent<Animator>().SetBool("PickTable", false);
             CarBTN.gameObject.SetActive(false);
@@ -457,7 +457,7 @@ public class PickObjects : MonoBehaviour
             CurrentBox.GetComponent<Animator>().applyRootMotion = false;
             CurrentBox.GetComponent<Animator>().SetBool("Pick",false);
         }
-        ObjectsPicked = true;
+        HandsFree = true;
         Object_Picked.Invoke();
         CarBTN.gameObject.SetActive(false);
 
