@@ -25,16 +25,16 @@ public class AllConversations : MonoBehaviour
     /// <summary>
     /// Static, so every AllConversations in the scene shares one index; Start resets it to 0.
     /// </summary>
-    private static int i = 0;
+    private static int lineIndex = 0;
     public Text Convo;
     public EasyTween Loading;
     public Button NextBtn;
 
     void Start()
     {
-        i = 0;
-        StartCoroutine(Convo.GetComponent<WriteMyText>().writetheText(Convo, Conversation[i], 0.05f));
-        i++;
+        lineIndex = 0;
+        StartCoroutine(Convo.GetComponent<WriteMyText>().writetheText(Convo, Conversation[lineIndex], 0.05f));
+        lineIndex++;
     }
 
     void Update()
@@ -44,16 +44,16 @@ public class AllConversations : MonoBehaviour
 
     public void next()
     {
-        // After the last line i equals Length, so the next call ends the conversation and resets i
-        // for reuse.
-        if (i != Conversation.Length)
+        // After the last line lineIndex equals Length, so the next call ends the conversation and
+        // resets it for reuse.
+        if (lineIndex != Conversation.Length)
         {
-            StartCoroutine(Convo.GetComponent<WriteMyText>().writetheText(Convo, Conversation[i], 0.05f));
-            i++;
+            StartCoroutine(Convo.GetComponent<WriteMyText>().writetheText(Convo, Conversation[lineIndex], 0.05f));
+            lineIndex++;
         }
         else
         {
-            i = 0;
+            lineIndex = 0;
             if (Loading != null)
             {
                 Loading.OpenCloseObjectAnimation();

@@ -22,7 +22,7 @@ public class BombBar : MonoBehaviour
     /// <summary>
     /// Guards the one-time completion; it starts true and is cleared once the bomb is planted.
     /// </summary>
-    bool BombPlanted = true;
+    bool BombPending = true;
 
 	// Use this for initialization
 	void Start () {
@@ -38,9 +38,9 @@ public class BombBar : MonoBehaviour
             BombPlantBar.fillAmount += 0.05f * Time.deltaTime;
            
             // Relies on fillAmount clamping to exactly 1 once it overflows.
-            if (BombPlantBar.fillAmount == 1 && BombPlanted == true)
+            if (BombPlantBar.fillAmount == 1 && BombPending == true)
             {
-                BombPlanted = false;
+                BombPending = false;
                 Character.GetComponent<Animator>().SetBool("Work", false);
                 Bomb_Trigger.Invoke();
                 BombPlantBar.gameObject.SetActive(false);

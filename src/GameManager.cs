@@ -107,7 +107,7 @@ public class GameManager : MonoBehaviour
             // does not end the level.
             if (MissionsCompleted >= MissionsTotal && BoxesDelivered >= TotalBoxes)
             {
-                StartCoroutine(LEVELDONE());
+                StartCoroutine(LevelDone());
             }
         }
     }
@@ -128,7 +128,7 @@ public class GameManager : MonoBehaviour
         Character.GetComponent<Invector.CharacterController.vThirdPersonController>().timeScale = 1f;
     }
 
-    IEnumerator LEVELDONE()
+    IEnumerator LevelDone()
     {
         yield return new WaitForSeconds(2);
         UI.Winner.GetComponent<EasyTween>().OpenCloseObjectAnimation();
@@ -274,10 +274,10 @@ public class GameManager : MonoBehaviour
         Loading.OpenCloseObjectAnimation();
 
         }
-        StartCoroutine(NextCheckPointWaitWait());
+        StartCoroutine(NextCheckpointLoadingWait());
     }
 
-    IEnumerator NextCheckPointWaitWait()
+    IEnumerator NextCheckpointLoadingWait()
     {
         yield return new WaitForSeconds(2f);
         if (Loading != null)

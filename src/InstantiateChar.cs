@@ -5,7 +5,7 @@ public class InstantiateChar : MonoBehaviour {
 	public GameObject[] Character;
    	public GameObject Pos1;
     public GameObject pos2;
-	GameObject bult;
+	GameObject currentCharacter;
 
     bool characterSelect = true;
 
@@ -22,21 +22,21 @@ public class InstantiateChar : MonoBehaviour {
     /// </summary>
     IEnumerator AnimateWait()
     {
-		if (bult != null) {
-			Destroy (bult);
+		if (currentCharacter != null) {
+			Destroy (currentCharacter);
 		}
 
         if (characterSelect)
         {
             characterSelect = false;
-			bult = Instantiate(Character[0], Pos1.transform.position, Quaternion.Euler(new Vector3(0, 180, 0)));
-			bult.SetActive (true);
+			currentCharacter = Instantiate(Character[0], Pos1.transform.position, Quaternion.Euler(new Vector3(0, 180, 0)));
+			currentCharacter.SetActive (true);
         }
         else
         {
             characterSelect = true;
-			bult = Instantiate(Character[1], pos2.transform.position, Quaternion.Euler(new Vector3(0, 0, 0)));
-			bult.SetActive (true);
+			currentCharacter = Instantiate(Character[1], pos2.transform.position, Quaternion.Euler(new Vector3(0, 0, 0)));
+			currentCharacter.SetActive (true);
 
         }
         

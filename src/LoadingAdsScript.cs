@@ -15,7 +15,7 @@ public class LoadingAdsScript : MonoBehaviour
         // Undoes the freeze left by the level-end TimeZero coroutine.
         Time.timeScale =1;
         gm.Character.GetComponent<Invector.CharacterController.vThirdPersonController>().timeScale = 1f;
-        StartCoroutine(CameraWait());
+        StartCoroutine(ContinueWait());
     }
 
     // Update is called once per frame
@@ -24,7 +24,7 @@ public class LoadingAdsScript : MonoBehaviour
 
     }
 
-    IEnumerator CameraWait()
+    IEnumerator ContinueWait()
     {
         // Realtime wait so it still finishes if timeScale is zero.
         yield return new WaitForSecondsRealtime(6);

@@ -14,8 +14,8 @@ public class LookAt : MonoBehaviour
 		if (target != null)
 		{
             // Keeps this object's own height so it only turns around the vertical axis.
-            Vector3 targets = new Vector3(target.transform.position.x, this.transform.position.y, target.transform.position.z);
-            this.transform.LookAt(targets);
+            Vector3 targetPosition = new Vector3(target.transform.position.x, this.transform.position.y, target.transform.position.z);
+            this.transform.LookAt(targetPosition);
 		}
 	}
 
