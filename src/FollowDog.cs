@@ -41,7 +41,7 @@ public class FollowDog : MonoBehaviour
                 if (this.gameObject.GetComponent<NavMeshAgent>() != null)
 
                 {
-                    nav.SetDestination(dog.transform.position);
+                    nav.SetDestination(dog.position);
                 }
 
                 animator.SetBool("EnemyMove", true);
