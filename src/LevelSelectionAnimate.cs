@@ -31,9 +31,8 @@ public class LevelSelectionAnimate : MonoBehaviour
         if (LevelUpdate)
         {
             int Count_LevelUnlocked = PlayerPrefs.GetInt("LevelsComplete");
-            // Enables the first Count_LevelUnlocked - 1 buttons; LevelCompletion needs at least
-            // that many entries or indexing throws.
-            for (int i = 0; i < Count_LevelUnlocked - 1; i++)
+            // Enables the first Count_LevelUnlocked - 1 buttons, no more than LevelCompletion holds.
+            for (int i = 0; i < Count_LevelUnlocked - 1 && i < LevelCompletion.Length; i++)
             {
                 LevelCompletion[i].GetComponent<Button>().interactable = true;
             }

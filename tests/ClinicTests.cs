@@ -133,16 +133,12 @@ public class ClinicTests : GameTest
         Assert.InRange(before, 0.3f, 0.5f);
         Assert.Equal(0.001f, before - pump.Bar.fillAmount, 4);
         Run(3.5f);
-        Assert.Equal(0.005f, pump.Bar.fillAmount - Run02(pump.Bar), 4);
+        before = pump.Bar.fillAmount;
+        Run(0.02f);
+        Assert.Equal(0.005f, before - pump.Bar.fillAmount, 4);
         Run(10f);
         Assert.Equal(0, pump.Bar.fillAmount);
         Assert.Equal(1, done());
-    }
-
-    static float Run02(Image bar)
-    {
-        Run(0.02f);
-        return bar.fillAmount;
     }
 
     [Fact]

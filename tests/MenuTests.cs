@@ -28,11 +28,11 @@ public class MenuTests : GameTest
     }
 
     [Theory]
-    [InlineData(5, 1)]
-    [InlineData(2, 2)]
-    public void PickedLevelLoadsItsSceneWithOnlyItsChildActive(int level, int scene)
+    [InlineData(5, 1, 3)]
+    [InlineData(2, 2, 11)]
+    public void PickedLevelLoadsItsSceneWithOnlyItsChildActive(int level, int scene, int unlocked)
     {
-        PlayerPrefs.SetInt("LevelsUnlocked", 3);
+        PlayerPrefs.SetInt("LevelsUnlocked", unlocked);
         Load(0);
         var ui = Find<UIController>("UIController");
         ui.PlayGame();
@@ -42,7 +42,8 @@ public class MenuTests : GameTest
         Assert.False(Shown("MainMenu"));
         Run(0.04f);
         var buttons = Find<LevelSelectionAnimate>("LevelSelection").LevelSelectionBtn.Select(b => b.GetComponent<Button>().interactable);
-        Assert.Equal(Enumerable.Range(1, 10).Select(i => i <= 3), buttons);
+        Assert.Equal(Enumerable.Range(1, 10).Select(i => i <= unlocked), buttons);
+        Assert.DoesNotContain("Exception", Log.ToString());
         ui.LevelSelected(level);
         Assert.Equal(level, PlayerPrefs.GetInt("Level"));
         Assert.Equal(level, MainMenuController.currentLevel);
